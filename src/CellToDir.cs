@@ -1,0 +1,8 @@
+// 移动方向
+public enum CellToDir
+{
+    up,
+    down,
+    left,
+    right,
+}
