@@ -120,6 +120,19 @@ namespace UnityEngine
             return default(T);
         }
 
+        public T[] GetComponents<T>()
+        {
+            var found = new List<T>();
+            foreach (Component component in components)
+            {
+                if (component is T match)
+                {
+                    found.Add(match);
+                }
+            }
+            return found.ToArray();
+        }
+
         public void SetActive(bool value)
         {
             active = value;
