@@ -35,6 +35,8 @@ public class BgGrid : MonoBehaviour
     private int externStep = 0;
     public bool isExternStep = false;
     private BgGridCell curRedCell;
+    //关卡答案：起点之后依次经过的点的 key
+    private List<int> answerKeyList = new List<int>();
 
     /// <summary>
     /// touchObj blocks input while active, so passing true hides it and lets the player touch
@@ -289,6 +291,11 @@ public class BgGrid : MonoBehaviour
         return p;
     }
 
+    public void GetAnswerList(List<int> keyList)
+    {
+        keyList.AddRange(answerKeyList);
+    }
+
     public void ResetPlayArr(int passid)
     {
         UpdateMapInfo(passid);
@@ -364,6 +371,7 @@ public class BgGrid : MonoBehaviour
     {
         int r = row;
         int c = col;
+        MoveEvent(GetCelldir(curRedCell, bgGridCellArr[r, c]));
     }
 
     private void HandelTouch(Vector2 touchPos)
@@ -621,11 +629,13 @@ public class BgGrid : MonoBehaviour
 
 
         //开始点亮 途径
+        answerKeyList.Clear();
         for (int i = 1; i < allToShowGridList.Count; i++)
         {
             //随机路径
             BgGridCell startCell = allToShowGridList[i - 1];
             BgGridCell endCell = allToShowGridList[i];
+            answerKeyList.Add(GetKeyByRowCol(endCell.row, endCell.col, gridCellRow));
 
 
             //get dir

@@ -149,13 +149,13 @@ public class PlayUI : MonoBehaviour, IUIManager
 
     public void GetAnswerList(int passid, System.Collections.Generic.List<int> passList)
     {
-
-
+        bgGrid.GetAnswerList(passList);
     }
     public void ExportEvent(int passid)
     {
-
-
+        var passList = new System.Collections.Generic.List<int>();
+        GetAnswerList(passid, passList);
+        Debug.Log(string.Format("pass {0}: {1}", passid, string.Join(",", passList)));
     }
 
     public void TouchBgGridCell(int key)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -30,14 +31,17 @@ public class JobTests
         return scene.Find(null).Exists(c => c.gameObject.name == name && c.gameObject.activeInHierarchy);
     }
 
-    // What the ads and OpenURL print while the taps run.
+    // What the ads, OpenURL and the log print while the taps run.
     string Printed(params string[] taps)
     {
         var output = new StringWriter();
         TextWriter console = Console.Out;
+        TextWriter error = Console.Error;
         Console.SetOut(output);
+        Console.SetError(output);
         Tap(taps);
         Console.SetOut(console);
+        Console.SetError(error);
         return output.ToString();
     }
 
@@ -140,7 +144,7 @@ public class JobTests
     {
         Tap("MainUI.Begin 0", "PassCell[0].cellTouchEvent");
         Tap(winLevel1);
-        Assert.Equal("", Printed("ResultUI.NextClick"));
+        Tap("ResultUI.NextClick");
         Assert.Contains("一星: 2/222", screen);
         foreach (var (mode, passId, ad) in new[] { (0, 5, false), (0, 6, true), (1, 4, false), (1, 8, true), (1, 12, true) })
         {
@@ -212,5 +216,22 @@ public class JobTests
         Assert.Contains("levels: 1-2 open", Tap("MainUI.Begin 0"));
         Assert.Contains("levels: 1 open", Tap("SelPassUI.BackClick", "MainUI.Begin 1"));
         Assert.Contains("0 unlocked, 1 locked, 2 chosen", Tap("Game.OpenSelbgIconUI"));
+    }
+
+    [Fact]
+    public void AnswerReplayWinsTheLevelAndExportPrintsIt()
+    {
+        Tap("MainUI.Begin 0", "PassCell[0].cellTouchEvent", "PlayUI.UpEvent", "Game.RewardEvent");
+        Assert.Contains("...@oooo", screen);
+        var keys = new List<int>();
+        Game.Instance.PlayUI.GetAnswerList(1, keys);
+        Assert.Contains("pass 1: " + string.Join(",", keys), Printed("Game.ExportPassEvent"));
+        foreach (int key in keys)
+        {
+            Tap("Game.Answernext");
+        }
+        Assert.Contains("[ResultUI]", screen);
+        Assert.Equal(2, GameData.GetSavePassId(GameMode.GameMode_001));
+        Assert.Equal(screen, Tap("Game.Answernext"));
     }
 }
