@@ -112,9 +112,8 @@ public class SelPassUI : MonoBehaviour, IUIManager
         float midWidth = 100;
 
         // Rows of three cells, 180 high with 100 between rows. Level 12 gives row 3 and an offset
-        // of 630+300 minus half the screen height, clamped at 0. Levels 1 and 2 give row -1, which
-        // the clamp also brings to 0.
-        int row = passId / rowNum - 1;
+        // of 630+300 minus half the screen height, clamped at 0. Levels 1 to 3 give row 0.
+        int row = (passId - 1) / rowNum;
         float downH = (int)(cellSize.y * (row + 0.5f)) + row * midWidth;
         downH -= screenH * 0.5f;
         downH = Mathf.Max(downH, 0);

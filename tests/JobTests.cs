@@ -70,6 +70,11 @@ public class JobTests
         Assert.Equal("[SelPassUI]\nlevels: 1-3 open, 4-222 locked\n", Tap("MainUI.Begin 0").Replace(Environment.NewLine, "\n"));
         Assert.Contains("levels: 1 open, 2-222 locked", Tap("SelPassUI.BackClick", "MainUI.Begin 1"));
         Assert.StartsWith("not tappable now", Tap("PassCell[1].cellTouchEvent"));
+
+        // Level 13 is the first cell of row 4: 180 * 4.5 + 400 - 960 scrolled.
+        GameData.CompletePoints(GameMode.GameMode_001, 13);
+        Tap("SelPassUI.BackClick", "MainUI.Begin 0");
+        Assert.Equal(250, ((UnityEngine.UI.ScrollRect)scene.Find("ScrollRect")[0]).content.anchoredPosition.y);
     }
 
     [Fact]
