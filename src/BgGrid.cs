@@ -100,7 +100,7 @@ public class BgGrid : MonoBehaviour
         RectTransform redIconRect = redIcon.GetComponent<RectTransform>();
         // Offsets by half a cell right and down, which centres the marker if the cell's anchored
         // point is its top-left corner.
-        redIconRect.anchoredPosition = gridCellRectTransform.anchoredPosition + new Vector2((curcellSize) * 0.5f, (curcellSize) * -0.5f);
+        redIconRect.anchoredPosition = gridCellRectTransform.anchoredPosition + new Vector2(curcellSize * 0.5f, curcellSize * -0.5f);
         // Moving it last draws the marker above the cells.
         redIcon.transform.SetAsLastSibling();
     }
@@ -116,7 +116,7 @@ public class BgGrid : MonoBehaviour
     /// Picks the grid size from level and mode, then fits the largest square into the screen width
     /// minus 30-pixel margins and the height minus the reserved top and bottom bands.
     /// </summary>
-    private void GeneralGridInfo(int passId, GameMode _mode)
+    private void GeneralGridInfo(int passId, GameMode mode)
     {
         // The reserved bands are in canvas units, so they are scaled to screen pixels here and the
         // grid is scaled back by 1/s below.
@@ -129,7 +129,6 @@ public class BgGrid : MonoBehaviour
         int row = 10;
         int col = 10;
 
-        GameMode mode = _mode;
         if (mode == GameMode.GameMode_001)
         {
             if (passId <= 10)
@@ -198,17 +197,12 @@ public class BgGrid : MonoBehaviour
 
 
         //最大的正方形 长度
-        float ww = (w - 2 * p);
         // Example: a 1080x1920 screen at scale 1 gives min(1020, 1120) = 1020; a 10-row grid then
         // has 102-pixel cells.
-        float maxW = Mathf.Min(ww, h - (extenH + extenD));
-        ww = maxW;
-
-        float totalW = ww;
-        float totalD = maxW;
+        float maxW = Mathf.Min(w - 2 * p, h - (extenH + extenD));
 
         //每个cell大小
-        float cellW = totalW / row;
+        float cellW = maxW / row;
         float gridc = cellW * row;
         float gridw = cellW * col;
 
@@ -369,16 +363,11 @@ public class BgGrid : MonoBehaviour
 
     private void HandleTouchByRowCol(int row, int col)
     {
-        int r = row;
-        int c = col;
-        MoveEvent(GetCelldir(curRedCell, bgGridCellArr[r, c]));
+        MoveEvent(GetCelldir(curRedCell, bgGridCellArr[row, col]));
     }
 
     private void HandelTouch(Vector2 touchPos)
     {
-        int w = Screen.width;
-        int h = Screen.height;
-
         float size = gridCellRow * curcellSize;
         float nx0 = curGridScreenStartPos.x;
         float nx1 = nx0 + size;
@@ -398,13 +387,12 @@ public class BgGrid : MonoBehaviour
             Vector2 point = touchPos - new Vector2(nx0, ny1);
             // Both values are truncated to int before dividing, so a fractional cell size shifts
             // hits; a cell size under 1 would divide by zero.
-            int col = (int)point.x / (int)(curcellSize);
-            int row = (int)point.y / (int)(curcellSize);
+            int col = (int)point.x / (int)curcellSize;
+            int row = (int)point.y / (int)curcellSize;
 
             //进行方向转换
             int r = gridCellRow - row - 1;
-            int c = col;
-            HandleTouchByRowCol(r, c);
+            HandleTouchByRowCol(r, col);
 
             if (IsWin())
             {
@@ -495,7 +483,7 @@ public class BgGrid : MonoBehaviour
             }
             else if (passId <= 100)
             {
-                midBlockNum = 30 + passId / 8 + Random.Range(0, 5); ;
+                midBlockNum = 30 + passId / 8 + Random.Range(0, 5);
             }
             else
             {
@@ -514,7 +502,7 @@ public class BgGrid : MonoBehaviour
             }
             else if (passId <= 40)
             {
-                midBlockNum = 28 + Random.Range((passId / 4), (passId / 3)) + Random.Range(1, 4);
+                midBlockNum = 28 + Random.Range(passId / 4, passId / 3) + Random.Range(1, 4);
             }
             else if (passId <= 60)
             {
@@ -637,9 +625,6 @@ public class BgGrid : MonoBehaviour
             BgGridCell endCell = allToShowGridList[i];
             answerKeyList.Add(GetKeyByRowCol(endCell.row, endCell.col, gridCellRow));
 
-
-            //get dir
-            CellToDir dir = GetCelldir(curCell, endCell);
 
             //路径
             List<BgGridCell> pathCellList = new List<BgGridCell>();

@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -54,7 +54,7 @@ public class Game : MonoBehaviour
     }
 
 
-    System.Collections.Generic.List<int> answerList = new System.Collections.Generic.List<int>();
+    List<int> answerList = new List<int>();
     /// <summary>
     /// Holds -1 until a reward finishes, so no level matches it by default.
     /// </summary>

@@ -16,9 +16,7 @@ public static class GameData
     /// </summary>
     public static int GetSoundState()
     {
-        int rValue = 1;
-        rValue = PlayerPrefs.GetInt(GetSoundKey(), 1);
-        return rValue;
+        return PlayerPrefs.GetInt(GetSoundKey(), 1);
     }
 
 
@@ -29,9 +27,7 @@ public static class GameData
     //获取当前使用的iconid
     public static int GetCurIconId()
     {
-        int value = 0;
-        value = PlayerPrefs.GetInt(GetCurIconIdKey(), 0);
-        return value;
+        return PlayerPrefs.GetInt(GetCurIconIdKey(), 0);
     }
     //设置当前iconid
     public static void SetCurIconId(int iconid)
@@ -49,8 +45,7 @@ public static class GameData
     /// </summary>
     public static int GetBgCellIsUnLock(int iconId)
     {
-        int rValue = 0;
-        rValue = PlayerPrefs.GetInt(GetIconKey(iconId), 0);
+        int rValue = PlayerPrefs.GetInt(GetIconKey(iconId), 0);
         if (iconId == 0)
         {
             rValue = 1;
@@ -86,9 +81,7 @@ public static class GameData
     /// </summary>
     public static int GetSavePassId(GameMode mode)
     {
-        int rValue = 1;
-        rValue = PlayerPrefs.GetInt(GetDataKey(mode), 1);
-        return rValue;
+        return PlayerPrefs.GetInt(GetDataKey(mode), 1);
     }
     /// <summary>
     /// Saves only forward progress within the mode's level count, so replaying an earlier level or

@@ -87,10 +87,9 @@ public static class GlobaleData
         // Only -1 maps to the default image; other negative ids keep their numbered path.
         if (iconId == -1)
         {
-            path = string.Format("bg/default");
+            path = "bg/default";
         }
         // Resources.Load returns null when no sprite exists at the path.
-        Sprite rValue = Resources.Load(path, typeof(Sprite)) as Sprite;
-        return rValue;
+        return Resources.Load(path, typeof(Sprite)) as Sprite;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -64,9 +65,8 @@ public class PlayUI : MonoBehaviour, IUIManager
 
     public void UpdateStepInfo()
     {
-        // These starting values are overwritten by the out parameters.
-        int curStep = 1;
-        int maxStep = 2;
+        int curStep;
+        int maxStep;
         bgGrid.GetStep(out curStep, out maxStep);
         string content = string.Format("步数：{0}/{1}",curStep, maxStep);
         setpText.text = content;
@@ -147,13 +147,13 @@ public class PlayUI : MonoBehaviour, IUIManager
         bgGrid.ResetPlayArr(pass);
     }
 
-    public void GetAnswerList(int passid, System.Collections.Generic.List<int> passList)
+    public void GetAnswerList(int passid, List<int> passList)
     {
         bgGrid.GetAnswerList(passList);
     }
     public void ExportEvent(int passid)
     {
-        var passList = new System.Collections.Generic.List<int>();
+        var passList = new List<int>();
         GetAnswerList(passid, passList);
         Debug.Log(string.Format("pass {0}: {1}", passid, string.Join(",", passList)));
     }
