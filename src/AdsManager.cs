@@ -50,7 +50,7 @@ public class AdsManager : MonoBehaviour
 
         csjRewardVideo = new AdsCellInfo(AdsType.AdsType_csj_RewardVideo, Constants.csj_rewardVideoPosId);
         // Slot 0 grants extra steps, slot 1 unlocks a background, slot 2 reveals the answer;
-        // PalyAds picks the slot by this index.
+        // PlayAds picks the slot by this index.
         csjRewardVideo.myPlayFinishEvent = RewardEvent1;
 
         csjRewardVideo2 = new AdsCellInfo(AdsType.AdsType_csj_RewardVideo, Constants.csj_rewardVideoPosId2);
@@ -101,10 +101,10 @@ public class AdsManager : MonoBehaviour
 
 
     /// <summary>
-    /// temp selects the rewarded slot (0, 1 or 2); any other value, and the banner type, plays
-    /// nothing.
+    /// rewardSlot selects the rewarded slot (0, 1 or 2); any other value, and the banner type,
+    /// plays nothing.
     /// </summary>
-    public void PalyAds(AdsType type, int temp = 0)
+    public void PlayAds(AdsType type, int rewardSlot = 0)
     {
         if (type == AdsType.AdsType_csj_banner)
         {
@@ -114,15 +114,15 @@ public class AdsManager : MonoBehaviour
         {
             csjfullScreenVideoAd.Play();
         }
-        else if (type == AdsType.AdsType_csj_RewardVideo && temp == 0)
+        else if (type == AdsType.AdsType_csj_RewardVideo && rewardSlot == 0)
         {
             csjRewardVideo.Play();
         }
-        else if (type == AdsType.AdsType_csj_RewardVideo && temp == 1)
+        else if (type == AdsType.AdsType_csj_RewardVideo && rewardSlot == 1)
         {
             csjRewardVideo2.Play();
         }
-        else if (type == AdsType.AdsType_csj_RewardVideo && temp == 2)
+        else if (type == AdsType.AdsType_csj_RewardVideo && rewardSlot == 2)
         {
             csjRewardVideo3.Play();
         }

@@ -87,7 +87,7 @@ public class BgHandleUI : MonoBehaviour, IUIManager
         {
             // Stored before the ad plays because the reward callback carries no icon id.
             curClickIconId = cell.iconId;
-            AdsManager.Instance.PalyAds(AdsType.AdsType_csj_RewardVideo, 1);
+            AdsManager.Instance.PlayAds(AdsType.AdsType_csj_RewardVideo, 1);
         }
         else
         {

@@ -210,7 +210,7 @@ public class PlayUI : MonoBehaviour, IUIManager
     /// </summary>
     public void PlayAds()
     {
-        AdsManager.Instance.PalyAds(AdsType.AdsType_csj_RewardVideo, 0);
+        AdsManager.Instance.PlayAds(AdsType.AdsType_csj_RewardVideo, 0);
         faileObj.SetActive(false);
     }
 

@@ -94,7 +94,7 @@ public class ResultUI : MonoBehaviour, IUIManager
             {
                 // The next level is loaded right after the ad is requested; nothing waits for the
                 // ad to close.
-                AdsManager.Instance.PalyAds(AdsType.AdsType_csj_fullScreenVideoAd, 0);
+                AdsManager.Instance.PlayAds(AdsType.AdsType_csj_fullScreenVideoAd, 0);
                 Game.Instance.GotoNextPlayUI();
                 return;
             }
@@ -119,7 +119,7 @@ public class ResultUI : MonoBehaviour, IUIManager
     }
     public void OnAdsEvent()
     {
-        AdsManager.Instance.PalyAds(AdsType.AdsType_csj_fullScreenVideoAd, 0);
+        AdsManager.Instance.PlayAds(AdsType.AdsType_csj_fullScreenVideoAd, 0);
         externObj.SetActive(false);
         Debug.Log("自愿看广告");
 
