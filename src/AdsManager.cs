@@ -78,7 +78,7 @@ public class AdsManager : MonoBehaviour
 
     public void RewardEvent2(AdsCellInfo cellInfo)
     {
-        Game.Instance.BgHandelUI.UnLockBgIcon();
+        Game.Instance.BgHandleUI.UnLockBgIcon();
 
         Debug.Log("观看完毕解锁背景视频");
     }

@@ -90,7 +90,7 @@ public class BgGrid : MonoBehaviour
     public void Init()
     {
         redIcon = transform.Find("red").GetComponent<Image>();
-        GeneralGridInfo(1, GameMode.GameMode_001);
+        GenerateGridInfo(1, GameMode.GameMode_001);
     }
 
 
@@ -116,7 +116,7 @@ public class BgGrid : MonoBehaviour
     /// Picks the grid size from level and mode, then fits the largest square into the screen width
     /// minus 30-pixel margins and the height minus the reserved top and bottom bands.
     /// </summary>
-    private void GeneralGridInfo(int passId, GameMode mode)
+    private void GenerateGridInfo(int passId, GameMode mode)
     {
         // The reserved bands are in canvas units, so they are scaled to screen pixels here and the
         // grid is scaled back by 1/s below.
@@ -270,7 +270,7 @@ public class BgGrid : MonoBehaviour
         cell.InitInfo();
         cell.row = row;
         cell.col = col;
-        cell.SetContenSize(gridSize, gridSize);
+        cell.SetContentSize(gridSize, gridSize);
         var cellRect = cell.GetComponent<RectTransform>();
         Vector2 pos = pos0 + GetCellPos(row, col);
         cellRect.anchoredPosition = pos;
@@ -297,7 +297,7 @@ public class BgGrid : MonoBehaviour
 
 
     /// <summary>
-    /// Destroys every cell and clears extra steps; it must run before GeneralGridInfo builds the
+    /// Destroys every cell and clears extra steps; it must run before GenerateGridInfo builds the
     /// new grid.
     /// </summary>
     public void Reseat()
@@ -333,7 +333,7 @@ public class BgGrid : MonoBehaviour
         GameMode mode = Game.Instance.GameMode;
         // The grid must exist before RandomPassInfo, which indexes bgGridCellArr with the new
         // size.
-        GeneralGridInfo(passId, mode);
+        GenerateGridInfo(passId, mode);
 
         //生成关卡
         RandomPassInfo(passId, mode);
@@ -366,7 +366,7 @@ public class BgGrid : MonoBehaviour
         MoveEvent(GetCelldir(curRedCell, bgGridCellArr[row, col]));
     }
 
-    private void HandelTouch(Vector2 touchPos)
+    private void HandleTouch(Vector2 touchPos)
     {
         float size = gridCellRow * curcellSize;
         float nx0 = curGridScreenStartPos.x;

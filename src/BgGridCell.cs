@@ -48,15 +48,15 @@ public class BgGridCell : MonoBehaviour
     {
         if (IsSign)
         {
-            GetComponent<Image>().color = GlobaleData.GetColorBuyCellType(2);
+            GetComponent<Image>().color = GlobaleData.GetColorByCellType(2);
         }
         else
         {
-            GetComponent<Image>().color = GlobaleData.GetColorBuyCellType(0);
+            GetComponent<Image>().color = GlobaleData.GetColorByCellType(0);
         }
     }
 
-    public void SetContenSize(float w, float h)
+    public void SetContentSize(float w, float h)
     {
         Vector2 contSize = new Vector2(w, h);
         gameObject.GetComponent<RectTransform>().sizeDelta = contSize;

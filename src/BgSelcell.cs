@@ -69,7 +69,7 @@ public class BgSelcell : MonoBehaviour
 
     public void CellTouchEvent()
     {
-        Game.Instance.BgHandelUI.SelBgCellEvent(this);
+        Game.Instance.BgHandleUI.SelBgCellEvent(this);
     }
 
     // Use this for initialization

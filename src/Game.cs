@@ -67,7 +67,7 @@ public class Game : MonoBehaviour
     public SelPassUI SelPassUI { get { return selPassUI; } }
     public ResultUI ResultUI { get { return resultUI; } }
     public HelpUI HelpUI { get { return helpUI; } }
-    public BgHandleUI BgHandelUI { get { return bgHandelUI; } }
+    public BgHandleUI BgHandleUI { get { return bgHandelUI; } }
 
     /// <summary>
     /// Each panel's Init runs here, before any Start, so the level cells exist before GotoMainUI
@@ -83,7 +83,7 @@ public class Game : MonoBehaviour
         SelPassUI.Init();
         ResultUI.Init();
         HelpUI.Init();
-        BgHandelUI.Init();
+        BgHandleUI.Init();
     }
     void Start()
     {
@@ -177,7 +177,7 @@ public class Game : MonoBehaviour
                 this.PlayUI.Hide();
                 this.ResultUI.Hide();
                 this.HelpUI.Hide();
-                BgHandelUI.Hide();
+                BgHandleUI.Hide();
                 break;
             case GameState.GameState_selPassUI:
                 AdsManager.Instance.Ready();
@@ -186,7 +186,7 @@ public class Game : MonoBehaviour
                 this.PlayUI.Hide();
                 this.ResultUI.Hide();
                 this.HelpUI.Hide();
-                BgHandelUI.Hide();
+                BgHandleUI.Hide();
                 // The scroll position moves only on the first visit after picking a mode; the flag
                 // is cleared so returning from a level keeps the list where it was.
                 this.SelPassUI.UpdateScrollCells(isChangePassPos);
@@ -223,7 +223,7 @@ public class Game : MonoBehaviour
                 this.PlayUI.Show();
                 this.ResultUI.Hide();
                 this.HelpUI.Hide();
-                BgHandelUI.Hide();
+                BgHandleUI.Hide();
                 break;
             case GameState.GameState_resultUI:
                 // Saves the next level number as unlocked, for example finishing level 7 stores 8
@@ -235,7 +235,7 @@ public class Game : MonoBehaviour
                 this.SelPassUI.Hide();
                 this.ResultUI.Show();
                 this.HelpUI.Hide();
-                BgHandelUI.Hide();
+                BgHandleUI.Hide();
                 break;
         }
     }

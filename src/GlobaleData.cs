@@ -13,7 +13,7 @@ public static class GlobaleData
     /// Channels are written as 0 to 255 and divided by 255, so 102 becomes 0.4. An out-of-range
     /// type throws.
     /// </summary>
-    public static Color GetColorBuyCellType(int type)
+    public static Color GetColorByCellType(int type)
     {
         Color[] allColor = new Color[]{
             new Color(255f,255f,255f,255f),

@@ -48,8 +48,8 @@ public class SelPassUI : MonoBehaviour, IUIManager
 
         int max001 = GlobaleData.GetTotalPassSize(GameMode.GameMode_001);
         int max002 = GlobaleData.GetTotalPassSize(GameMode.GameMode_002);
-        var totoalMax = Mathf.Max(max001, max002);
-        for (int i = 0; i < totoalMax; i++)
+        var totalMax = Mathf.Max(max001, max002);
+        for (int i = 0; i < totalMax; i++)
         {
             var cell = GetCell(i);
 

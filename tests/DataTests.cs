@@ -37,10 +37,10 @@ public class DataTests
     [Fact]
     public void CellColourFollowsItsType()
     {
-        Color sign = GlobaleData.GetColorBuyCellType(2);
+        Color sign = GlobaleData.GetColorByCellType(2);
         Assert.Equal(new[] { 1f, 1f, 0.4f, 1f }, new[] { sign.r, sign.g, sign.b, sign.a });
-        Assert.Equal(1f, GlobaleData.GetColorBuyCellType(0).b);
-        Assert.Throws<System.IndexOutOfRangeException>(() => GlobaleData.GetColorBuyCellType(14));
+        Assert.Equal(1f, GlobaleData.GetColorByCellType(0).b);
+        Assert.Throws<System.IndexOutOfRangeException>(() => GlobaleData.GetColorByCellType(14));
     }
 
     [Fact]
